@@ -47,7 +47,7 @@ public class AIParameters : MonoBehaviour
 	public virtual void ApplyDamage(float amount) 
 	{
 		// An AI whose life is already 0 or less shows no blood and plays no hit action.
-		if(aiController.life > 0)
+		if(aiController.GetCurrentLife() > 0)
 		{
 			//Activate the blood particles
 			bloodParticles.SetActive(true);

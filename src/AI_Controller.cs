@@ -23,6 +23,12 @@ public class AI_Action
 [Serializable]
 public class AI_Controller : MonoBehaviour
 {
+	// Indexes actions, so its order is the order of the actions array.
+	public enum ActionID
+	{
+		IDLE, MOVE_TO_PLAYER, HOT_TO_PLAYER, SEARCH_PLAYER, PLAY_DANCE, BATTLE_WAIT, BATTLE_RUN, DIE, BATTLE_WALK, TAKE_DAMAGE
+	}
+
 	public AI_Sensor viewTrigger;
         
 	public PathFollowing pathFollower;
@@ -217,7 +223,7 @@ public class AI_Controller : MonoBehaviour
 			}
 		}
 		// Low life overrides the chosen action: Die at zero or below, RunAway while any target
-		// exists.
+		// exists, else Heal.
 		if (!(currentLife >= life * lifeCriticalPecent))
 		{
 			if (!(currentLife > 0.0))
@@ -227,6 +233,10 @@ public class AI_Controller : MonoBehaviour
 			else if (enemy)
 			{
 				actionID = AI_ActionTypes.RunAway;
+			}
+			else
+			{
+				actionID = AI_ActionTypes.Heal;
 			}
 		}
 		ManageAction(GetActionByID(actionID));
@@ -303,6 +313,7 @@ public class AI_Controller : MonoBehaviour
         
 	public virtual void Move()
 	{
+		pathFollower.speed = currentAction.customValue;
 		if ((pathFollower.pathFindingScript.enabled && pathFollower.pathFindingScript.noPathFound))
 		{
 			enemy = null;
@@ -358,7 +369,6 @@ public class AI_Controller : MonoBehaviour
         
 	public virtual void Heal()
 	{
-		ManageAction(GetActionByID(AI_ActionTypes.Heal));
 		// Heals each time timer reaches 0.1 or below. At full life it caps, ends flight and goes
 		// Idle.
 		if (!(timer > 0.1f))
@@ -386,8 +396,8 @@ public class AI_Controller : MonoBehaviour
 		Destroy(runAwayObject);
 		Destroy(gameObject.collider);
 		Destroy(gameObject.rigidbody);
-		// Waiting the Die duration leaves time for the death animation.
-		Destroy(gameObject, currentAction.actionDuration);
+		// Waiting the Die delay (customValue) leaves time for the death animation.
+		Destroy(gameObject, currentAction.customValue);
 	}
         
 	public virtual void Hit()

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
 
 /// <summary>
 /// Steers around obstacles toward a target by turning away from raycast hits.

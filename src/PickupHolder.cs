@@ -99,11 +99,11 @@ public class PickupHolder : MonoBehaviour
 				}
 				else
 				{
-					// Asks for ID 0 once per pooled item. The count comes from the pool length
-					// read before the loop.
+					// Asks for each pooled item once. The count comes from the pool length read
+					// before the loop.
 					for (var num3 = 0; num3 < num; num3++)
 					{
-						item = pool.GetObjectByID(0);
+						item = pool.GetObjectByID(num3);
 						if (item)
 						{
 							item.transform.position = transform.position + positionShift;

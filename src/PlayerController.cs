@@ -5,6 +5,12 @@ using Object = UnityEngine.Object;
 [Serializable]
 public class PlayerController : MonoBehaviour
 {
+	// Indexes actions, so its order is the order of the actions array.
+	public enum ActionID
+	{
+		IDLE, RUN, ATTACK, DANCE_1, DANCE_2, DIE, TAKE_DAMAGE
+	}
+
 
 	public  InputManager inputManager;
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
 
 [Serializable]
 public class SimpleAI : MonoBehaviour

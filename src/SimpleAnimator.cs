@@ -61,7 +61,7 @@ public class SimpleAnimator : MonoBehaviour
 	/// </summary>
 	public virtual void ChangeMovement (int chMovement) 
 	{
-		if(currentMovement != chMovement) cycle = movements[currentMovement].cycles; //Reload cycle variable with the predefined value of the movement being changed.
+		if(currentMovement != chMovement) cycle = movements[chMovement].cycles; //Reload cycle variable with the predefined value of the movement changed to.
 		currentMovement = chMovement;
 		movements[currentMovement].endTime = Time.time + movements[currentMovement].cycleTime;
 	}

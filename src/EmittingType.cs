@@ -1,0 +1,9 @@
+/// <summary>
+/// When a PickupHolder emits its pickups.
+/// </summary>
+public enum EmittingType
+{
+	byTimer,
+	onDestruction,
+	onCollision
+}
