@@ -12,6 +12,7 @@ public abstract class Scene : IDisposable
 	protected Scene()
 	{
 		Host.Reset();
+		Spawn.count = 0;
 	}
 
 	public void Dispose()
@@ -89,5 +90,18 @@ public class Probe : MonoBehaviour
 	public void Open()
 	{
 		opened++;
+	}
+}
+
+/// <summary>
+/// Counts the copies that wake up.
+/// </summary>
+public class Spawn : MonoBehaviour
+{
+	public static int count;
+
+	public void Awake()
+	{
+		count++;
 	}
 }
