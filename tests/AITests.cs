@@ -38,7 +38,7 @@ public class AITests : Scene
 	[Fact]
 	public void FighterWalksRoundAWallToItsFoeAndHitsItOncePerAttackDuration()
 	{
-		AI_Controller ai = Fighter(0, 0, t => { t.attackDamage = 5; t.attackSpeed = 0.5f; });
+		AI_Controller ai = Fighter(0, 0, t => { t.attackDamage = 5; t.attackSpeed = 0.5f; t.movementSpeed = 4; });
 		Probe foe = Foe(0, 5);
 		Collider wall = Box(Make("wall", 0, 2.5f), 4, 0.5f);
 		for (int i = 0; i < 150 && foe.hits == 0; i++)
@@ -47,8 +47,9 @@ public class AITests : Scene
 			Assert.False(wall.bounds.Contains(ai.transform.position));
 		}
 		Assert.Equal(AI_ActionTypes.Attack, ai.currentAction.actionType);
+		Assert.Equal(4f, ai.pathFollower.speed);
 		Assert.True(Vector3.Distance(ai.transform.position, foe.transform.position) <= 2.2f);
-		Run(2f);
+		Run(1.9f);
 		Assert.Equal(4, foe.hits);
 		Assert.Equal(20f, foe.total);
 	}
@@ -62,14 +63,18 @@ public class AITests : Scene
 		for (int i = 0; i < 300 && ai.currentAction.actionType == AI_ActionTypes.Patrol; i++)
 			Run(0.02f);
 		Assert.Equal(AI_ActionTypes.Seek, ai.currentAction.actionType);
-		Assert.True(ai.transform.position.magnitude > 3);
+		Vector3 point = ai.transform.position;
+		Assert.True(point.magnitude > 3);
+		Run(1.5f);
+		Assert.Equal(AI_ActionTypes.Patrol, ai.currentAction.actionType);
+		Assert.True(Vector3.Distance(ai.transform.position, point) > 1);
 	}
 
 	[Fact]
 	public void UnderTheCriticalShareItFleesHealsOutOfSightAndDiesAfterItsDelay()
 	{
 		// With the ranged attack on, as by default, the flight ends within ranged reach of the flee point.
-		AI_Controller ai = Fighter(0, 0, t => { t.enableRangedAttack = true; t.healingSpeed = 0.5f; t.healingLifeAmount = 10; t.delayBeforeDead = 1; });
+		AI_Controller ai = Fighter(0, 0, t => { t.enableRangedAttack = true; t.healingSpeed = 0.5f; t.healingLifeAmount = 10; t.delayBeforeDead = 0.5f; });
 		Probe foe = Foe(0, 3);
 		Probe loot = ai.gameObject.AddComponent<Probe>();
 		Run(0.2f);
@@ -85,7 +90,7 @@ public class AITests : Scene
 		Assert.Equal(35f, ai.GetCurrentLife());
 		Assert.Equal(AI_ActionTypes.Patrol, ai.currentAction.actionType);
 		ai.gameObject.SendMessage("ApplyDamage", 200f);
-		Run(0.9f);
+		Run(0.4f);
 		Assert.Equal("Untagged", ai.gameObject.tag);
 		Assert.True(loot.opened > 0);
 		Assert.True(ai);
