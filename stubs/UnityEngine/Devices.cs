@@ -9,9 +9,7 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None, Return, Escape, Space,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		JoystickButton0, JoystickButton1, JoystickButton2, JoystickButton3
+		None, Escape, Space, A, D, E, R, S, W, JoystickButton0
 	}
 
 	public enum TouchPhase

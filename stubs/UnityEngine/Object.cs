@@ -52,8 +52,6 @@ namespace UnityEngine
 
 		public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 
-		public override string ToString() => name;
-
 		public static void Destroy(Object obj) => Destroy(obj, 0);
 
 		/// <summary>
