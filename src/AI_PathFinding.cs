@@ -28,7 +28,8 @@ public class AI_PathFinding : MonoBehaviour
 		while (open.Count > 0)
 		{
 			int cell = open.Dequeue();
-			if (IsClear(CellPosition(cell), target.position))
+			Vector3 position = CellPosition(cell);
+			if (IsClear(position, target.position))
 			{
 				List<Vector3> path = new List<Vector3> { target.position };
 				for (int step = cell; step != start; step = cameFrom[step] - 1)
@@ -40,7 +41,7 @@ public class AI_PathFinding : MonoBehaviour
 			int[] next = { x + 1 < side ? cell + 1 : -1, x > 0 ? cell - 1 : -1, z + 1 < side ? cell + side : -1, z > 0 ? cell - side : -1 };
 			foreach (int n in next)
 			{
-				if (n >= 0 && cameFrom[n] == 0 && !Physics.Linecast(CellPosition(cell), CellPosition(n)))
+				if (n >= 0 && cameFrom[n] == 0 && !Physics.Linecast(position, CellPosition(n)))
 				{
 					cameFrom[n] = cell + 1;
 					open.Enqueue(n);
