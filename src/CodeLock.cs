@@ -14,7 +14,7 @@ public class CodeLock : MonoBehaviour {
     /// <summary>
     /// Digits entered so far. Closing the window does not clear them.
     /// </summary>
-    private int code;
+    private long code;
 
     public virtual void Start() {
         if (!playerObject) Debug.LogWarning("Player object should breassigned in component CodeLock of " + gameObject.name);
@@ -88,7 +88,7 @@ public class CodeLock : MonoBehaviour {
             if (doorController) {
                 // Locked is checked again after the attempt. A wrong code clears the entry, and a
                 // right one closes the window.
-                if (doorController.locked) doorController.UnlockByCode(code);
+                if (doorController.locked) doorController.UnlockByCode((int)code);
                 if (doorController.locked) code = 0;
                 else isVisible = false;
             }

@@ -20,12 +20,14 @@ public class PlayerDirector : MonoBehaviour
 
 	/// <summary>
 	/// A new action replaces the current one when its priority is not lower, or when the current one's
-	/// duration has run out; a refused action does nothing.
+	/// duration has run out; the current one, requested again, restarts its duration; a refused action
+	/// does nothing.
 	/// </summary>
 	public virtual void ManageAction(Action action)
 	{
 		if (action == currentAction)
 		{
+			timer = action.actionDuration;
 			// A looped clip restarts once it has stopped.
 			if (action.loopAnimation && animatedObject && animatedObject.animation && !animatedObject.animation.isPlaying)
 				PlayClip(action.animationClip);

@@ -93,9 +93,9 @@ public class DoorTests : Scene
 		keypad.playerObject = Make("hero");
 		Box(keypad.playerObject);
 		for (int i = 0; i < 9; i++)
-			Click(keys[1].x, keys[1].y);
-		Assert.Equal("111111111", Entry());
-		Click(keys[0].x, keys[0].y);
+			Click(keys[3].x, keys[3].y);
+		Assert.Equal("333333333", Entry());
+		Click(keys[3].x, keys[3].y);
 		Assert.Equal("0", Entry());
 	}
 }

@@ -58,7 +58,9 @@ public class PlayerTests : Scene
 		Box(enemy);
 		Run(2f);
 		Assert.Same(enemy, cursor.triggeredObject);
-		Assert.True(Vector3.Distance(player.position, enemy.transform.position) <= 1.5f);
+		Assert.Equal(1.5f, Vector3.Distance(player.position, enemy.transform.position), 1);
+		Run(3f);
+		Assert.Equal(1.5f, Vector3.Distance(player.position, enemy.transform.position), 1);
 		Assert.True(Vector3.Dot(player.forward, Vector3.forward) > 0.99f);
 		Device.SetMouseButton(0, false);
 		Run(0.6f);
