@@ -322,6 +322,7 @@ public class AI_Controller : MonoBehaviour
         
 	public virtual void Attack()
 	{
+		RaycastHit hit;
 		if ((!enemy || enemy.tag == "Untagged"))
 		{
 			if (followAlly)
@@ -334,7 +335,7 @@ public class AI_Controller : MonoBehaviour
 				ManageAction(GetActionByID(AI_ActionTypes.Idle));
 			}
 		}
-		else if ((!enableRangedAttack || !Physics.Raycast(transform.position, enemy.transform.position - transform.position, rangedAttackDistance)))
+		else if ((!enableRangedAttack || !Physics.Raycast(transform.position, enemy.transform.position - transform.position, out hit, rangedAttackDistance) || hit.transform == enemy.transform))
 		{
 			var position = enemy.transform.position;
 			position.y = transform.position.y;

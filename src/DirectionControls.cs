@@ -139,7 +139,7 @@ public class InputManager : MonoBehaviour
 				Debug.Log("Looks like there is no 'touch' object with index " + i + " in obuttonsControl array in Input manager script of " + gameObject.name);
 			buttonsControl[i].Pressed ((buttonsControl[i].touch && buttonsControl[i].touch.isTouched ()) || Input.GetKey(buttonsControl[i].keyboard) || Input.GetMouseButton(buttonsControl[i].mouse));
 			if (Input.GetJoystickNames().Length > 0 && directionControl.inputType == DirectionControls.InputTypes.Joystick)
-				buttonsControl[i].Pressed (Input.GetKey(buttonsControl[i].gamepad));
+				buttonsControl[i].Pressed (buttonsControl[i].isPressed () || Input.GetKey(buttonsControl[i].gamepad));
 			if (buttonsControl[i].isPressed ())
 				anyButtonPressed = true;
 		}

@@ -152,7 +152,7 @@ public class MenuManager : UnityEngine.MonoBehaviour
     public virtual void OnEnable()
     {
         // Enable active window if active window has script
-        if (windows[activeWindow])
+        if (UnityScript.Lang.Extensions.get_length((System.Array)windows) > activeWindow && windows[activeWindow])
         {
             // Unity calls OnEnable before Start, so Start afterwards disables the others and
             // re-enables this window.
@@ -164,7 +164,7 @@ public class MenuManager : UnityEngine.MonoBehaviour
     public virtual void OnDisable()
     {
         // Disable active window if there is active window
-        if (windows[activeWindow])
+        if (UnityScript.Lang.Extensions.get_length((System.Array)windows) > activeWindow && windows[activeWindow])
         {
             windows[activeWindow].enabled = false;
         }

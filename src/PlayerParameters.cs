@@ -37,7 +37,7 @@ public class PlayerParameters : MonoBehaviour
 	// Heal the player.
 	public virtual void Heal (int amount) 
 	{
-		currentLife += amount;
+		currentLife = Mathf.Min(currentLife + amount, life);
 		pickupDemonstration.Show(lifePickupDemoID);
 	}
 	

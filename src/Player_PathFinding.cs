@@ -142,7 +142,6 @@ public class Player_PathFinding : MonoBehaviour
 	{
 		speed = startSpeed;
 		PathFinding(target);
-		transform.Translate(Vector3.forward * speed * Time.deltaTime);
 		
 		inMove = true;
 	}

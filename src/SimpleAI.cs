@@ -180,9 +180,10 @@ public class SimpleAI : MonoBehaviour
 	{
 		this.speed = 0f;
 		if (weaponTrail) weaponTrail.gameObject.SetActive(true);
-		// A ranged attack fires only when the ray toward the target hits nothing within
-		// rangedAttackDistance; otherwise the enemy keeps approaching.
-		if (!enableRangedAttack || (enableRangedAttack && !Physics.Raycast(transform.position, target.transform.position - transform.position, rangedAttackDistance)))
+		RaycastHit raycastHit = default(RaycastHit);
+		// A ranged attack fires only when the ray toward the target hits the target or nothing
+		// within rangedAttackDistance; otherwise the enemy keeps approaching.
+		if (!enableRangedAttack || (enableRangedAttack && (!Physics.Raycast(transform.position, target.transform.position - transform.position, out raycastHit, rangedAttackDistance) || raycastHit.transform == target.transform)))
 		{
 			Vector3 position = target.transform.position;
 			position.y = transform.position.y;

@@ -45,7 +45,6 @@ public class SimpleMessage_Manager : MonoBehaviour
 
 	public virtual void  ShowLastPhrase()
 	{
-		if (audio) audio.PlayOneShot(interactionSound);
 		ShowPhrase(lastPhrase);
 	}
 

@@ -52,6 +52,11 @@ public class AITests : Scene
 		Run(1.9f);
 		Assert.Equal(4, foe.hits);
 		Assert.Equal(20f, foe.total);
+		// Within ranged reach and in plain sight, the ray that reaches the foe lets the attack go on.
+		ai.enableRangedAttack = true;
+		foe.transform.position = ai.transform.position + new Vector3(4, 0, 0);
+		Run(1f);
+		Assert.Equal(6, foe.hits);
 	}
 
 	[Fact]
@@ -187,11 +192,22 @@ public class AITests : Scene
 		ai.target = foe.gameObject;
 		ai.animatedObject = body;
 		ai.bloodParticles = blood;
+		// A ranged enemy holds at half its activeDistance and shoots through the ray that reaches the foe.
+		GameObject archer = Make("archer", 37, 0, tag: "enemy");
+		Box(archer);
+		archer.AddComponent<Rigidbody>();
+		Probe bow = archer.AddComponent<Probe>();
+		SimpleAI ranged = archer.AddComponent<SimpleAI>();
+		ranged.pathFinder = archer.AddComponent<Dynamic_PathFinding>();
+		ranged.target = foe.gameObject;
+		ranged.animatedObject = Make("archer body", 37, 0, archer.transform);
 		for (int i = 0; i < 100; i++)
 		{
 			Run(0.05f);
 			Assert.True(new Vector3(enemy.transform.position.x, 0, enemy.transform.position.z).magnitude < 3.5f);
 		}
+		Assert.Equal(3, bow.shots);
+		Assert.Equal(5f, Vector3.Distance(archer.transform.position, foe.transform.position), 0);
 		foe.transform.position = new Vector3(10, 0, 0);
 		for (int i = 0; i < 200 && foe.hits == 0; i++)
 			Run(0.02f);

@@ -81,6 +81,9 @@ public class InputTests : Scene
 		Run(0.04f);
 		Assert.True(key.isPressed());
 		Assert.False(mouse.isPressed());
+		Device.SetMouseButton(1, true);
+		Run(0.02f);
+		Assert.True(mouse.isPressed());
 	}
 
 	[Fact]

@@ -95,6 +95,10 @@ public class PlayerTests : Scene
 		Vector3 target = cursor.transform.position;
 		Run(0.1f);
 		Assert.Equal(ActionTypes.Move, control.playerDirector.currentAction.actionType);
+		// The director walks at 4 a second and the path finder at its speed of 3.
+		Vector3 from = player.position;
+		Run(0.2f);
+		Assert.Equal(1.4f, Vector3.Distance(player.position, from), 1);
 		Run(3f);
 		Assert.Equal(target.ToString(), cursor.transform.position.ToString());
 		Assert.True(Vector3.Distance(player.position, target) < 2.1f);
@@ -177,10 +181,11 @@ public class PlayerTests : Scene
 		Assert.Equal("pickup", dropped.tag);
 		Assert.Equal(player.position.ToString(), dropped.transform.position.ToString());
 		Assert.False(stats.pickupDemonstration.pickups[1].activeSelf);
-		player.gameObject.SendMessage("Heal", 5f);
+		player.gameObject.SendMessage("ApplyDamage", 10f);
+		player.gameObject.SendMessage("Heal", 15f);
 		stats.IncEXP(30);
 		Run(0.02f);
-		Assert.Equal(110f, Bar("lifeBar"));
+		Assert.Equal(100f, Bar("lifeBar"));
 		Assert.Equal(30f, Bar("expBar"));
 		Assert.True(stats.pickupDemonstration.pickups[6].activeSelf);
 		Assert.Contains(GUI.drawn, d => d.text == "display6");

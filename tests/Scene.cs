@@ -74,11 +74,11 @@ public abstract class Scene : IDisposable
 }
 
 /// <summary>
-/// Counts the damage and the Open messages it receives.
+/// Counts the damage, the Open messages and the ranged shots it receives.
 /// </summary>
 public class Probe : MonoBehaviour
 {
-	public int hits, opened;
+	public int hits, opened, shots;
 	public float total;
 
 	public void ApplyDamage(float amount)
@@ -90,6 +90,11 @@ public class Probe : MonoBehaviour
 	public void Open()
 	{
 		opened++;
+	}
+
+	public void RangedAttack()
+	{
+		shots++;
 	}
 }
 
