@@ -11,7 +11,7 @@ public class CustomAnimation : MonoBehaviour
 
 	public virtual void  Start()
 	{
-		for (int i = 0; i < ((Array)animPrefs).Length; i++)
+		for (int i = 0; i < animPrefs.Length; i++)
 		{
 			// Every named clip is cut from the same source clip.
 			animation.AddClip(animation.clip, animPrefs[i].name, (int)animPrefs[i].frames.x, (int)animPrefs[i].frames.y, animPrefs[i].addLoopFrame);

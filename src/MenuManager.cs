@@ -26,10 +26,10 @@ public class MenuManager : UnityEngine.MonoBehaviour
     public virtual void Start()
     {
         // With an empty array nothing is set up and no window is enabled.
-        if (UnityScript.Lang.Extensions.get_length((System.Array)windows) > 0)
+        if (windows.Length > 0)
         {
             // All windows are disabled first so that only activeWindow is left enabled afterwards.
-            for (int i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array)windows); i++)
+            for (int i = 0; i < windows.Length; i++)
             {
                 // Assign manager to each window
                 windows[i].SetParent((this));
@@ -48,10 +48,10 @@ public class MenuManager : UnityEngine.MonoBehaviour
         // Window actions are only read once some caller has set a non-none action on the manager.
         if (actionToPerform != MenuAction.none)
         {
-            if (UnityScript.Lang.Extensions.get_length((System.Array)windows) > 0)
+            if (windows.Length > 0)
             {
                 // Check each window its action and determine which window is active window (last window with performed action.)
-                for (int i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array)windows); i++)
+                for (int i = 0; i < windows.Length; i++)
                 {
                     // The lowest index with a pending action wins. Its action replaces the
                     // manager's and is cleared on the window so it runs once.
@@ -79,7 +79,7 @@ public class MenuManager : UnityEngine.MonoBehaviour
                 // The source is disabled before the target is enabled, so a window that targets
                 // itself ends up enabled.
                 windows[lastActive].enabled = false;
-                if (!(UnityScript.Lang.Extensions.get_length((System.Array)windows) <= targetWin))
+                if (!(windows.Length <= targetWin))
                 {
                     windows[(int)targetWin].enabled = true;
                     activeWindow = (int)targetWin;
@@ -89,7 +89,7 @@ public class MenuManager : UnityEngine.MonoBehaviour
             {
                 // Unlike close_GoToWindow, the source window stays enabled.
                 targetWin = windows[lastActive].GetActionParameter();
-                if (!(UnityScript.Lang.Extensions.get_length((System.Array)windows) <= targetWin))
+                if (!(windows.Length <= targetWin))
                 {
                     windows[(int)targetWin].enabled = true;
                     activeWindow = (int)targetWin;
@@ -99,7 +99,7 @@ public class MenuManager : UnityEngine.MonoBehaviour
             {
                 // Next and previous count from lastActive, not from activeWindow.
                 windows[lastActive].enabled = false;
-                if (UnityScript.Lang.Extensions.get_length((System.Array)windows) > lastActive + 1)
+                if (windows.Length > lastActive + 1)
                 {
                     windows[lastActive + 1].enabled = true;
                     activeWindow = lastActive + 1;
@@ -116,7 +116,7 @@ public class MenuManager : UnityEngine.MonoBehaviour
             }
             else if (tempVar8 == MenuAction.GoToNextWindow)
             {
-                if (UnityScript.Lang.Extensions.get_length((System.Array)windows) > lastActive + 1)
+                if (windows.Length > lastActive + 1)
                 {
                     windows[lastActive + 1].enabled = true;
                     activeWindow = lastActive + 1;
@@ -132,9 +132,9 @@ public class MenuManager : UnityEngine.MonoBehaviour
             }
             else if (tempVar8 == MenuAction.close_MenuManager)
             {
-                if (UnityScript.Lang.Extensions.get_length((System.Array)windows) > 0)
+                if (windows.Length > 0)
                 {
-                    for (int i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array)windows); i++)
+                    for (int i = 0; i < windows.Length; i++)
                     {
                         windows[i].enabled = false;
                     }
@@ -152,7 +152,7 @@ public class MenuManager : UnityEngine.MonoBehaviour
     public virtual void OnEnable()
     {
         // Enable active window if active window has script
-        if (UnityScript.Lang.Extensions.get_length((System.Array)windows) > activeWindow && windows[activeWindow])
+        if (windows.Length > activeWindow && windows[activeWindow])
         {
             // Unity calls OnEnable before Start, so Start afterwards disables the others and
             // re-enables this window.
@@ -164,7 +164,7 @@ public class MenuManager : UnityEngine.MonoBehaviour
     public virtual void OnDisable()
     {
         // Disable active window if there is active window
-        if (UnityScript.Lang.Extensions.get_length((System.Array)windows) > activeWindow && windows[activeWindow])
+        if (windows.Length > activeWindow && windows[activeWindow])
         {
             windows[activeWindow].enabled = false;
         }

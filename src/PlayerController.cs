@@ -171,7 +171,7 @@ public class PlayerController : MonoBehaviour
 
 	public virtual void  RequestActionByID(ActionTypes actionID)
 	{
-		for (int i = 0; i < ((Array)actions).Length; i++)
+		for (int i = 0; i < actions.Length; i++)
 		{
 			if (actions[i].actionType == actionID)
 			{
@@ -186,7 +186,7 @@ public class PlayerController : MonoBehaviour
 	{
 		if (!(triggeredObjectTag == "null"))
 		{
-			for (int i = 0; i < ((Array)actions).Length; i++)
+			for (int i = 0; i < actions.Length; i++)
 			{
 				if (actions[i].triggeredObjectTag == triggeredObjectTag)
 				{
@@ -199,7 +199,7 @@ public class PlayerController : MonoBehaviour
 
 	public virtual int GetActionIndexByID(ActionTypes actionID)
 	{
-		for (int i = 0; i < ((Array)actions).Length; i++)
+		for (int i = 0; i < actions.Length; i++)
 		{
 			if (actions[i].actionType == actionID)
 			{
@@ -214,7 +214,7 @@ public class PlayerController : MonoBehaviour
 	{
 		if (!(triggeredObjectTag == "null"))
 		{
-			for (int i = 0; i < ((Array)actions).Length; i++)
+			for (int i = 0; i < actions.Length; i++)
 			{
 				if (actions[i].triggeredObjectTag == triggeredObjectTag)
 				{
@@ -227,7 +227,7 @@ public class PlayerController : MonoBehaviour
 
 	public virtual Action GetActionByID(ActionTypes actionID)
 	{
-		for (int i = 0; i < ((Array)actions).Length; i++)
+		for (int i = 0; i < actions.Length; i++)
 		{
 			if (actions[i].actionType == actionID)
 			{
@@ -242,7 +242,7 @@ public class PlayerController : MonoBehaviour
 	{
 		if (!(triggeredObjectTag == "null"))
 		{
-			for (int i = 0; i < ((Array)actions).Length; i++)
+			for (int i = 0; i < actions.Length; i++)
 			{
 				if (actions[i].triggeredObjectTag == triggeredObjectTag)
 				{

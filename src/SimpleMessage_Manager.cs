@@ -51,7 +51,7 @@ public class SimpleMessage_Manager : MonoBehaviour
 	public virtual void  ShowPhrase(int phraseID)
 	{
 		// IDs at or beyond the phrase count are ignored.
-		if (((Array)phrases).Length > phraseID)
+		if (phrases.Length > phraseID)
 		{
 			if (audio) audio.PlayOneShot(interactionSound);
 			window.Elements[textElementID].caption = phrases[phraseID];

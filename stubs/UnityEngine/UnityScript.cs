@@ -3,11 +3,6 @@ using System.Collections.Generic;
 
 namespace UnityScript.Lang
 {
-	public static class Extensions
-	{
-		public static int get_length(System.Array array) => array.Length;
-	}
-
 	/// <summary>
 	/// A growing list of any objects.
 	/// </summary>
