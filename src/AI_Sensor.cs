@@ -6,10 +6,6 @@ public class AI_Sensor : MonoBehaviour
 {
 	public GameObject triggeredObject;
         
-	public AI_Sensor()
-	{
-	}
-        
 	public virtual string GetTriggeredObjectTag()
 	{
 		// Returns the text "null" when nothing is sensed.

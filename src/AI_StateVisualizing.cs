@@ -8,16 +8,11 @@ public class AI_StateVisualizing : MonoBehaviour
         
 	public TextMesh text;
         
-	public AI_StateVisualizing()
-	{
-	}
-        
 	public virtual void Update()
 	{
 		// Needs a camera tagged MainCamera, and shows current life every frame.
 		transform.LookAt(Camera.main.transform);
-		var obj = AIController.GetCurrentLife();
-		text.text = "" + obj;
+		text.text = "" + AIController.GetCurrentLife();
 	}
         
 	public virtual void Main()

@@ -32,7 +32,7 @@ public class MenuManager : UnityEngine.MonoBehaviour
             for (int i = 0; i < windows.Length; i++)
             {
                 // Assign manager to each window
-                windows[i].SetParent((this));
+                windows[i].SetParent(this);
                 // Disable the window
                 windows[i].enabled = false;
             }
@@ -64,15 +64,13 @@ public class MenuManager : UnityEngine.MonoBehaviour
                     }
                 }
             }
-            float targetWin;
-            targetWin = 0;
+            float targetWin = 0;
             // Perform action
-            MenuAction tempVar8 = actionToPerform;
-            if (tempVar8 == MenuAction.close)
+            if (actionToPerform == MenuAction.close)
             {
                 windows[lastActive].enabled = false;
             }
-            else if (tempVar8 == MenuAction.close_GoToWindow)
+            else if (actionToPerform == MenuAction.close_GoToWindow)
             {
                 // The parameter is a float and the cast truncates it, so 2.7 opens window 2.
                 targetWin = windows[lastActive].GetActionParameter();
@@ -85,7 +83,7 @@ public class MenuManager : UnityEngine.MonoBehaviour
                     activeWindow = (int)targetWin;
                 }
             }
-            else if (tempVar8 == MenuAction.GoToWindow)
+            else if (actionToPerform == MenuAction.GoToWindow)
             {
                 // Unlike close_GoToWindow, the source window stays enabled.
                 targetWin = windows[lastActive].GetActionParameter();
@@ -95,7 +93,7 @@ public class MenuManager : UnityEngine.MonoBehaviour
                     activeWindow = (int)targetWin;
                 }
             }
-            else if (tempVar8 == MenuAction.close_GoToNextWindow)
+            else if (actionToPerform == MenuAction.close_GoToNextWindow)
             {
                 // Next and previous count from lastActive, not from activeWindow.
                 windows[lastActive].enabled = false;
@@ -105,7 +103,7 @@ public class MenuManager : UnityEngine.MonoBehaviour
                     activeWindow = lastActive + 1;
                 }
             }
-            else if (tempVar8 == MenuAction.close_GoToPreviousWindow)
+            else if (actionToPerform == MenuAction.close_GoToPreviousWindow)
             {
                 windows[lastActive].enabled = false;
                 if (lastActive - 1 >= 0)
@@ -114,7 +112,7 @@ public class MenuManager : UnityEngine.MonoBehaviour
                     activeWindow = lastActive - 1;
                 }
             }
-            else if (tempVar8 == MenuAction.GoToNextWindow)
+            else if (actionToPerform == MenuAction.GoToNextWindow)
             {
                 if (windows.Length > lastActive + 1)
                 {
@@ -122,7 +120,7 @@ public class MenuManager : UnityEngine.MonoBehaviour
                     activeWindow = lastActive + 1;
                 }
             }
-            else if (tempVar8 == MenuAction.GoToPreviousWindow)
+            else if (actionToPerform == MenuAction.GoToPreviousWindow)
             {
                 if (lastActive - 1 >= 0)
                 {
@@ -130,7 +128,7 @@ public class MenuManager : UnityEngine.MonoBehaviour
                     activeWindow = lastActive - 1;
                 }
             }
-            else if (tempVar8 == MenuAction.close_MenuManager)
+            else if (actionToPerform == MenuAction.close_MenuManager)
             {
                 if (windows.Length > 0)
                 {

@@ -42,7 +42,7 @@ public class OpenByButton : UnityEngine.MonoBehaviour
             }
             else
             {
-                MenuWindow window = (MenuWindow)((UnityEngine.Component)this).gameObject.GetComponent(typeof(MenuWindow));
+                MenuWindow window = (MenuWindow)gameObject.GetComponent(typeof(MenuWindow));
                 if (window)
                 {
                     window.enabled = !window.enabled;

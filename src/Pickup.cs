@@ -85,7 +85,7 @@ public class Pickup : UnityEngine.MonoBehaviour
         if (wreck)
         {
             // Spawned at the pickup's last position and rotation whenever it is disabled.
-            UnityEngine.GameObject obj = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(wreck, transform.position, transform.rotation);
+            UnityEngine.Object.Instantiate(wreck, transform.position, transform.rotation);
         }
     }
 }

@@ -37,10 +37,6 @@ public class PlayerController : MonoBehaviour
 
 	private bool inMove;
 
-	public PlayerController()
-	{
-	}
-
 	public virtual void  Start()
 	{
 		playerDirector.gameCursor = gameCursor;
@@ -60,11 +56,10 @@ public class PlayerController : MonoBehaviour
 
 	public virtual Vector3 ScreenPositionToGameCursor()
 	{
-		Ray ray = Camera.main.ScreenPointToRay(new Vector2(GetScreenPosition().x, GetScreenPosition().y));
+		Ray ray = Camera.main.ScreenPointToRay(GetScreenPosition());
 		// Horizontal plane at the player's height.
 		Plane plane = new Plane(Vector3.up, transform.position);
 		float distance;
-		distance = default(float);
 		if (!plane.Raycast(ray, out distance))
 		{
 			// A ray parallel to the plane, or pointing away from it, gives the world origin.

@@ -9,7 +9,7 @@ public class PlayerCursor : MonoBehaviour
 
 	public virtual string GetTriggeredObjectTag()
 	{
-		if (!(triggeredObject))
+		if (!triggeredObject)
 		{
 			// String sentinel checked by PlayerController instead of a null reference.
 			return "null";

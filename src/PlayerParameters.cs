@@ -62,10 +62,9 @@ public class PlayerParameters : MonoBehaviour
 		
 		if(currentWeapon != 0) //If it's not outarmed, the player will drop his weapon.
 		{
-			GameObject weapon = null; 
 			// The dropped copy is a pooled object with the same GameObject name, placed at the
 			// player and tagged "pickup" so it can be collected again.
-			weapon =  equipmentPool.GetObjectByName(weapons[currentWeapon].gameObject.name);
+			GameObject weapon = equipmentPool.GetObjectByName(weapons[currentWeapon].gameObject.name);
 			if(weapon)
 			{
 				weapon.transform.position = transform.position;
@@ -89,14 +88,13 @@ public class PlayerParameters : MonoBehaviour
 	public virtual void ChangeShield(int shieldID) 
 	{
 		if(currentShield != shieldID) 
-			pickupDemonstration.Show((shieldID+3)); 
+			pickupDemonstration.Show(shieldID+3); 
 	
 		shields[currentShield].gameObject.SetActive(false);
 		
 		if(currentShield != 0) //If it's not outarmed, the player will drop his shield.
 		{ 
-			GameObject shield = null; 
-			shield =  equipmentPool.GetObjectByName(shields[currentShield].gameObject.name);
+			GameObject shield = equipmentPool.GetObjectByName(shields[currentShield].gameObject.name);
 			if(shield)
 			{
 				shield.transform.position = transform.position;

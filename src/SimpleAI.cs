@@ -87,10 +87,9 @@ public class SimpleAI : MonoBehaviour
 			attackDistance = meleeDistance;
 		}
 		initialLife = life;
-		float num = Random.rotation.y;
-		Quaternion val = transform.rotation;
-		val.y = num;
-		transform.rotation = val;
+		Quaternion rotation = transform.rotation;
+		rotation.y = Random.rotation.y;
+		transform.rotation = rotation;
 		origin = transform.position;
 	}
 
@@ -178,7 +177,7 @@ public class SimpleAI : MonoBehaviour
 
 	public virtual void  Attack()
 	{
-		this.speed = 0f;
+		speed = 0f;
 		if (weaponTrail) weaponTrail.gameObject.SetActive(true);
 		RaycastHit raycastHit = default(RaycastHit);
 		// A ranged attack fires only when the ray toward the target hits the target or nothing

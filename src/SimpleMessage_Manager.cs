@@ -29,7 +29,7 @@ public class SimpleMessage_Manager : MonoBehaviour
 		// Falls back to a MenuWindow on the same object.
 		if (!window)
 		{
-			window = ((MenuWindow)(gameObject.GetComponent(typeof(MenuWindow))));
+			window = (MenuWindow)gameObject.GetComponent(typeof(MenuWindow));
 		}
 	}
 

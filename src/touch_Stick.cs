@@ -28,14 +28,9 @@ public class touch_Stick : MonoBehaviour
 	/// </summary>
 	private int touch_Id=-1;
 
-	public touch_Stick()
-	{
-		this.touch_Id = - 1;
-	}
-
 	public virtual void  Start()
 	{
-		gui = ((GUITexture)(gameObject.GetComponent(typeof(GUITexture))));
+		gui = (GUITexture)gameObject.GetComponent(typeof(GUITexture));
 		// Only the inset size is used; x and y are replaced by the pixel position of the viewport
 		// transform.
 		touchZone = gui.pixelInset;
@@ -56,7 +51,7 @@ public class touch_Stick : MonoBehaviour
 		int touchCount = Input.touchCount;
 		if (touchCount > 0)
 		{
-			Touch touch = default(Touch);
+			Touch touch;
 			// Indices shift when other fingers lift, so an index at or beyond touchCount is
 			// dropped and a new touch is searched for.
 			if (touch_Id < 0 || touch_Id >= touchCount)
