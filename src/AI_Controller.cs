@@ -53,7 +53,7 @@ public class AI_Controller : MonoBehaviour
         
 	private float rangedAttackDistance;
         
-	private float lifeCriticalPecent;
+	private float lifeCriticalPercent;
         
 	private float currentLife;
         
@@ -70,7 +70,7 @@ public class AI_Controller : MonoBehaviour
 		life = 100f;
 		meleeAttackDistance = 2f;
 		rangedAttackDistance = 20f;
-		lifeCriticalPecent = 0.3f;
+		lifeCriticalPercent = 0.3f;
 	}
         
 	public virtual IEnumerator Start()
@@ -101,26 +101,26 @@ public class AI_Controller : MonoBehaviour
         
 	public virtual float GetMaxLookingDistance(Collider collider)
 	{
-		var num = collider.bounds.size.x;
+		var reach = collider.bounds.size.x;
 		if (!(collider.bounds.size.x >= collider.bounds.size.z))
 		{
-			num = collider.bounds.size.z;
+			reach = collider.bounds.size.z;
 		}
-		if (!(num >= collider.bounds.size.y))
+		if (!(reach >= collider.bounds.size.y))
 		{
-			num = collider.bounds.size.y;
+			reach = collider.bounds.size.y;
 		}
-		num -= num / 2f - Vector3.Distance(transform.position, collider.bounds.center);
-		return num;
+		reach -= reach / 2f - Vector3.Distance(transform.position, collider.bounds.center);
+		return reach;
 	}
         
 	public virtual AI_Action GetActionByID(AI_ActionTypes actionID)
 	{
-		for (var num = 0; num < actions.Length; num++)
+		for (var i = 0; i < actions.Length; i++)
 		{
-			if (actions[num].actionType == actionID)
+			if (actions[i].actionType == actionID)
 			{
-				return actions[num];
+				return actions[i];
 			}
 		}
 		// Falls back to the first entry when no action matches, so actions needs at least one
@@ -171,10 +171,10 @@ public class AI_Controller : MonoBehaviour
 		}
 		if ((enemy && enemy.tag != "Untagged"))
 		{
-			var num = Vector3.Distance(enemy.transform.position, transform.position);
+			var distance = Vector3.Distance(enemy.transform.position, transform.position);
 			// Attacks within ranged reach when enabled, or within 110% of melee distance (2 gives
 			// 2.2).
-			if ((enableRangedAttack && num <= rangedAttackDistance || !(num > meleeAttackDistance * 1.1f)))
+			if ((enableRangedAttack && distance <= rangedAttackDistance || !(distance > meleeAttackDistance * 1.1f)))
 			{
 				EnablePathFollowing(false, null);
 				// Reaching the flee point clears the target, which ends the flight.
@@ -197,7 +197,7 @@ public class AI_Controller : MonoBehaviour
 		{
 			// Below the critical share the character flees instead of targeting the foe. Life 100
 			// at 0.3 flees under 30.
-			if (!(currentLife >= life * lifeCriticalPecent))
+			if (!(currentLife >= life * lifeCriticalPercent))
 			{
 				enemy = runAwayObject;
 			}
@@ -224,7 +224,7 @@ public class AI_Controller : MonoBehaviour
 		}
 		// Low life overrides the chosen action: Die at zero or below, RunAway while any target
 		// exists, else Heal.
-		if (!(currentLife >= life * lifeCriticalPecent))
+		if (!(currentLife >= life * lifeCriticalPercent))
 		{
 			if (!(currentLife > 0.0))
 			{
@@ -425,7 +425,7 @@ public class AI_Controller : MonoBehaviour
         
 	public virtual void SetLifeCriticalPercent(float amount)
 	{
-		lifeCriticalPecent = amount;
+		lifeCriticalPercent = amount;
 	}
         
 	public virtual float GetCurrentLife()

@@ -54,8 +54,8 @@ public class Culling : MonoBehaviour
 	/// Passing true activates the direct children and false deactivates them; deeper children
 	/// follow their parent.
 	/// </summary>
-	public virtual void Cull(bool hide) 
+	public virtual void Cull(bool visible) 
 	{
-		foreach(Transform _transform in transform) _transform.gameObject.SetActive(hide);
+		foreach(Transform _transform in transform) _transform.gameObject.SetActive(visible);
 	}
 }

@@ -11,7 +11,7 @@ public class FollowingCamera : MonoBehaviour
 
 	private Vector3 velocity;
 
-	private Vector3 initialPosition;
+	private Vector3 offset;
 
 	public FollowingCamera()
 	{
@@ -23,14 +23,14 @@ public class FollowingCamera : MonoBehaviour
 	{
 		// The offset from the target is captured once, so the camera keeps the framing it starts
 		// with.
-		initialPosition = transform.position - target.position;
+		offset = transform.position - target.position;
 	}
 
 	public virtual void  Update()
 	{
-		Vector3 vector = new Vector3(target.position.x + initialPosition.x, target.position.y + initialPosition.y, target.position.z + initialPosition.z);
+		Vector3 goal = target.position + offset;
 		// velocity must persist between frames for SmoothDamp. The camera trails by roughly
 		// smoothTime seconds.
-		transform.position = Vector3.SmoothDamp(transform.position, vector, ref velocity, smoothTime);
+		transform.position = Vector3.SmoothDamp(transform.position, goal, ref velocity, smoothTime);
 	}
 }

@@ -74,7 +74,7 @@ public class PickupHolder : MonoBehaviour
 	public virtual void EmittPickups()
 	{
 		var item = default(GameObject);
-		var num = pool.Pool.length;
+		var count = pool.Pool.length;
 		if (!isEmpty)
 		{
 			if (!randomEmittingOrder)
@@ -101,9 +101,9 @@ public class PickupHolder : MonoBehaviour
 				{
 					// Asks for each pooled item once. The count comes from the pool length read
 					// before the loop.
-					for (var num3 = 0; num3 < num; num3++)
+					for (var i = 0; i < count; i++)
 					{
-						item = pool.GetObjectByID(num3);
+						item = pool.GetObjectByID(i);
 						if (item)
 						{
 							item.transform.position = transform.position + positionShift;
@@ -115,7 +115,7 @@ public class PickupHolder : MonoBehaviour
 			else
 			{
 				// Random order never sets isEmpty, so every event emits again.
-				emitNextIndex = UnityEngine.Random.Range(0, num);
+				emitNextIndex = UnityEngine.Random.Range(0, count);
 				item = pool.GetObjectByID(emitNextIndex);
 				if (item)
 				{
@@ -134,8 +134,8 @@ public class PickupHolder : MonoBehaviour
 			EmittPickups();
 			if (wreck)
 			{
-				var gameObject = (GameObject) Instantiate(wreck, transform.position, transform.rotation);
-				gameObject.SetActiveRecursively(true);
+				var wreckObject = (GameObject) Instantiate(wreck, transform.position, transform.rotation);
+				wreckObject.SetActiveRecursively(true);
 			}
 		}
 	}

@@ -245,10 +245,10 @@ public class SimpleAI : MonoBehaviour
 		}
 		if (FX_Pool)
 		{
-			GameObject objectByName = FX_Pool.GetObjectByName(tagDeathFX);
-			if (objectByName)
+			GameObject deathFX = FX_Pool.GetObjectByName(tagDeathFX);
+			if (deathFX)
 			{
-				objectByName.transform.position = transform.position;
+				deathFX.transform.position = transform.position;
 			}
 		}
 	}
