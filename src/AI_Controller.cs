@@ -102,11 +102,11 @@ public class AI_Controller : MonoBehaviour
 	public virtual float GetMaxLookingDistance(Collider collider)
 	{
 		var reach = collider.bounds.size.x;
-		if (!(collider.bounds.size.x >= collider.bounds.size.z))
+		if (collider.bounds.size.x < collider.bounds.size.z)
 		{
 			reach = collider.bounds.size.z;
 		}
-		if (!(reach >= collider.bounds.size.y))
+		if (reach < collider.bounds.size.y)
 		{
 			reach = collider.bounds.size.y;
 		}
@@ -155,7 +155,7 @@ public class AI_Controller : MonoBehaviour
 			SendMessage(action.actionType.ToString(), SendMessageOptions.DontRequireReceiver);
 		}
 		// A sound starts only if nothing is playing.
-		if ((audio && action.sound && !audio.isPlaying))
+		if (audio && action.sound && !audio.isPlaying)
 		{
 			audio.clip = action.sound;
 			audio.Play();
@@ -165,16 +165,16 @@ public class AI_Controller : MonoBehaviour
 	public virtual void Update()
 	{
 		var actionID = currentAction.actionType;
-		if (!(timer <= 0.0))
+		if (timer > 0.0)
 		{
 			timer -= Time.deltaTime;
 		}
-		if ((enemy && enemy.tag != "Untagged"))
+		if (enemy && enemy.tag != "Untagged")
 		{
 			var distance = Vector3.Distance(enemy.transform.position, transform.position);
 			// Attacks within ranged reach when enabled, or within 110% of melee distance (2 gives
 			// 2.2).
-			if ((enableRangedAttack && distance <= rangedAttackDistance || !(distance > meleeAttackDistance * 1.1f)))
+			if (enableRangedAttack && distance <= rangedAttackDistance || distance <= meleeAttackDistance * 1.1f)
 			{
 				EnablePathFollowing(false, null);
 				// Reaching the flee point clears the target, which ends the flight.
@@ -197,7 +197,7 @@ public class AI_Controller : MonoBehaviour
 		{
 			// Below the critical share the character flees instead of targeting the foe. Life 100
 			// at 0.3 flees under 30.
-			if (!(currentLife >= life * lifeCriticalPercent))
+			if (currentLife < life * lifeCriticalPercent)
 			{
 				enemy = runAwayObject;
 			}
@@ -224,9 +224,9 @@ public class AI_Controller : MonoBehaviour
 		}
 		// Low life overrides the chosen action: Die at zero or below, RunAway while any target
 		// exists, else Heal.
-		if (!(currentLife >= life * lifeCriticalPercent))
+		if (currentLife < life * lifeCriticalPercent)
 		{
-			if (!(currentLife > 0.0))
+			if (currentLife <= 0.0)
 			{
 				actionID = AI_ActionTypes.Die;
 			}
@@ -265,7 +265,7 @@ public class AI_Controller : MonoBehaviour
 			EnablePathFollowing(true, runAwayObject);
 			// A new wander point is chosen only with no enemy and within melee distance of the old
 			// point. Reach 20 with customValue 0.5 gives up to 10 units.
-			if ((enemy == null && !(Vector3.Distance(runAwayObject.transform.position, transform.position) >= meleeAttackDistance)))
+			if (enemy == null && Vector3.Distance(runAwayObject.transform.position, transform.position) < meleeAttackDistance)
 			{
 				runAwayObject.transform.position = transform.position + UnityEngine.Random.onUnitSphere * rangedAttackDistance * currentAction.customValue;
 				var position = runAwayObject.transform.position;
@@ -299,7 +299,7 @@ public class AI_Controller : MonoBehaviour
 	public virtual void Seek()
 	{
 		EnablePathFollowing(false, null);
-		if (!(timer <= 0f))
+		if (timer > 0f)
 		{
 			// Turns 1/customValue degrees per second, so 0.01 gives 100.
 			transform.Rotate(new Vector3(0f, Time.deltaTime / currentAction.customValue, 0f));
@@ -314,7 +314,7 @@ public class AI_Controller : MonoBehaviour
 	public virtual void Move()
 	{
 		pathFollower.speed = currentAction.customValue;
-		if ((pathFollower.pathFindingScript.enabled && pathFollower.pathFindingScript.noPathFound))
+		if (pathFollower.pathFindingScript.enabled && pathFollower.pathFindingScript.noPathFound)
 		{
 			enemy = null;
 		}
@@ -323,7 +323,7 @@ public class AI_Controller : MonoBehaviour
 	public virtual void Attack()
 	{
 		RaycastHit hit;
-		if ((!enemy || enemy.tag == "Untagged"))
+		if (!enemy || enemy.tag == "Untagged")
 		{
 			if (followAlly)
 			{
@@ -335,13 +335,13 @@ public class AI_Controller : MonoBehaviour
 				ManageAction(GetActionByID(AI_ActionTypes.Idle));
 			}
 		}
-		else if ((!enableRangedAttack || !Physics.Raycast(transform.position, enemy.transform.position - transform.position, out hit, rangedAttackDistance) || hit.transform == enemy.transform))
+		else if (!enableRangedAttack || !Physics.Raycast(transform.position, enemy.transform.position - transform.position, out hit, rangedAttackDistance) || hit.transform == enemy.transform)
 		{
 			var position = enemy.transform.position;
 			position.y = transform.position.y;
 			transform.LookAt(position);
 			// Deals customValue damage to the enemy and its children once per actionDuration.
-			if (!(timer > 0f))
+			if (timer <= 0f)
 			{
 				enemy.BroadcastMessage("ApplyDamage", currentAction.customValue, SendMessageOptions.DontRequireReceiver);
 				timer = currentAction.actionDuration;
@@ -357,7 +357,7 @@ public class AI_Controller : MonoBehaviour
 	public virtual void RunAway()
 	{
 		// The flee point is re-rolled only while the foe is within twice the melee distance.
-		if ((enemy && !(Vector3.Distance(enemy.transform.position, transform.position) >= meleeAttackDistance * 2f)))
+		if (enemy && Vector3.Distance(enemy.transform.position, transform.position) < meleeAttackDistance * 2f)
 		{
 			runAwayObject.transform.position = transform.position + UnityEngine.Random.onUnitSphere * rangedAttackDistance * currentAction.customValue;
 			var position = runAwayObject.transform.position;
@@ -372,11 +372,11 @@ public class AI_Controller : MonoBehaviour
 	{
 		// Heals each time timer reaches 0.1 or below. At full life it caps, ends flight and goes
 		// Idle.
-		if (!(timer > 0.1f))
+		if (timer <= 0.1f)
 		{
 			currentLife += currentAction.customValue;
 			timer = currentAction.actionDuration;
-			if (!(currentLife < life))
+			if (currentLife >= life)
 			{
 				currentLife = life;
 				enemy = runAwayObject;
@@ -403,7 +403,7 @@ public class AI_Controller : MonoBehaviour
         
 	public virtual void Hit()
 	{
-		if ((!enemy || enemy.tag == "Untagged"))
+		if (!enemy || enemy.tag == "Untagged")
 		{
 			ManageAction(GetActionByID(AI_ActionTypes.Patrol));
 		}
@@ -417,7 +417,7 @@ public class AI_Controller : MonoBehaviour
 	{
 		currentLife -= amount;
 		// Damage taken with no live target starts a patrol.
-		if ((!enemy || enemy.tag == "Untagged"))
+		if (!enemy || enemy.tag == "Untagged")
 		{
 			ManageAction(GetActionByID(AI_ActionTypes.Patrol));
 		}

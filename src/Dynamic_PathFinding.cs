@@ -90,7 +90,7 @@ public class Dynamic_PathFinding : MonoBehaviour
 				{
 					transform.Rotate(Vector3.up, - dir * rotationSpeed * Time.deltaTime);
 					sideCollision = false;
-					if (!sideCollision && !(Time.time <= exTime))
+					if (!sideCollision && Time.time > exTime)
 					{
 						inCollision = false;
 					}
@@ -107,7 +107,7 @@ public class Dynamic_PathFinding : MonoBehaviour
 		}
 		// Flips only while blocked. The first flip comes after timeToDirectionChange, later ones
 		// after twice that.
-		if (!(Time.time <= exMaxTime) && !noObstacles)
+		if (Time.time > exMaxTime && !noObstacles)
 		{
 			dir = -dir;
 			exMaxTime = Time.time + timeToDirectionChange * 2f;

@@ -77,7 +77,7 @@ public class MenuManager : UnityEngine.MonoBehaviour
                 // The source is disabled before the target is enabled, so a window that targets
                 // itself ends up enabled.
                 windows[lastActive].enabled = false;
-                if (!(windows.Length <= targetWin))
+                if (windows.Length > targetWin)
                 {
                     windows[(int)targetWin].enabled = true;
                     activeWindow = (int)targetWin;
@@ -87,7 +87,7 @@ public class MenuManager : UnityEngine.MonoBehaviour
             {
                 // Unlike close_GoToWindow, the source window stays enabled.
                 targetWin = windows[lastActive].GetActionParameter();
-                if (!(windows.Length <= targetWin))
+                if (windows.Length > targetWin)
                 {
                     windows[(int)targetWin].enabled = true;
                     activeWindow = (int)targetWin;

@@ -56,7 +56,7 @@ public class PickupHolder : MonoBehaviour
 			{
 				// Emits once Time.time passes the deadline. Rescheduling afterwards makes byTimer
 				// repeat every timer seconds until the holder is empty.
-				if (!(startEmitOnTime >= Time.time))
+				if (startEmitOnTime < Time.time)
 				{
 					EmittPickups();
 					emitting = false;
@@ -129,7 +129,7 @@ public class PickupHolder : MonoBehaviour
 	{
 		// AppClose stops quitting from releasing pickups or spawning wreckage, since OnDestroy
 		// also runs on quit.
-		if ((!AppClose && emittingCondition == EmittingType.onDestruction))
+		if (!AppClose && emittingCondition == EmittingType.onDestruction)
 		{
 			EmittPickups();
 			if (wreck)
@@ -165,10 +165,10 @@ public class PickupHolder : MonoBehaviour
 	{
 		// The default life of -1 ignores damage. Only a positive life is reduced, and destruction
 		// follows only for onDestruction.
-		if (!(life <= 0f))
+		if (life > 0f)
 		{
 			life -= amount;
-			if (emittingCondition == EmittingType.onDestruction && !(life > 0f))
+			if (emittingCondition == EmittingType.onDestruction && life <= 0f)
 			{
 				Destroy(gameObject);
 			}

@@ -179,7 +179,7 @@ public class PlayerController : MonoBehaviour
 
 	public virtual void  RequestActionByTag(string triggeredObjectTag)
 	{
-		if (!(triggeredObjectTag == "null"))
+		if (triggeredObjectTag != "null")
 		{
 			for (int i = 0; i < actions.Length; i++)
 			{
@@ -207,7 +207,7 @@ public class PlayerController : MonoBehaviour
 
 	public virtual int GetActionIndexByTag(string triggeredObjectTag)
 	{
-		if (!(triggeredObjectTag == "null"))
+		if (triggeredObjectTag != "null")
 		{
 			for (int i = 0; i < actions.Length; i++)
 			{
@@ -235,7 +235,7 @@ public class PlayerController : MonoBehaviour
 
 	public virtual Action GetActionByTag(string triggeredObjectTag)
 	{
-		if (!(triggeredObjectTag == "null"))
+		if (triggeredObjectTag != "null")
 		{
 			for (int i = 0; i < actions.Length; i++)
 			{

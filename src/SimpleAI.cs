@@ -187,7 +187,7 @@ public class SimpleAI : MonoBehaviour
 			Vector3 position = target.transform.position;
 			position.y = transform.position.y;
 			transform.LookAt(position);
-			if (!(timer > 0f))
+			if (timer <= 0f)
 			{
 				AttackFX.PerformAction(animatedObject);
 				if (enableRangedAttack)
@@ -206,7 +206,7 @@ public class SimpleAI : MonoBehaviour
 		{
 			Move();
 		}
-		if (!(timer <= 0f))
+		if (timer > 0f)
 		{
 			timer -= Time.deltaTime;
 		}
@@ -239,7 +239,7 @@ public class SimpleAI : MonoBehaviour
 	{
 		// Refills life for reuse. It is skipped if Start has not run, because initialLife is still
 		// 0 then.
-		if (!(initialLife <= 0f))
+		if (initialLife > 0f)
 		{
 			life = initialLife;
 		}
@@ -258,7 +258,7 @@ public class SimpleAI : MonoBehaviour
 		life -= amount;
 		bloodParticles.SetActive(true);
 		HitFX.PerformAction(animatedObject);
-		if (!(life > 0f))
+		if (life <= 0f)
 		{
 			DieFX.PerformAction(animatedObject);
 			// Three seconds of death animation before the object is deactivated. This shares the

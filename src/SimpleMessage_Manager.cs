@@ -37,7 +37,7 @@ public class SimpleMessage_Manager : MonoBehaviour
 	{
 		// The window hides once Time.time passes hideAtTime. Every new message pushes that time
 		// forward.
-		if (window.enabled && !(hideAtTime >= Time.time))
+		if (window.enabled && hideAtTime < Time.time)
 		{
 			window.enabled = false;
 		}

@@ -28,7 +28,7 @@ public class SimpleMessage_Timer : MonoBehaviour
 
 	public virtual void  Update()
 	{
-		if (!(timeToShow > Time.time))
+		if (timeToShow <= Time.time)
 		{
 			messageManager.ShowPhrase(phraseID);
 			// Disabling the component stops Update, so the message shows once. Otherwise it
