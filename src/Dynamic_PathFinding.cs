@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 
 /// <summary>
@@ -61,7 +60,7 @@ public class Dynamic_PathFinding : MonoBehaviour
 		if (Physics.Linecast(transform.position, target.transform.position))
 		{
 			noObstacles = false;
-			RaycastHit raycastHit = default(RaycastHit);
+			RaycastHit raycastHit;
 			// While steering around an obstacle, facing the target is held off so the turn is not
 			// undone.
 			if (!inCollision) transform.LookAt(new Vector3(target.transform.position.x, transform.position.y, target.transform.position.z));

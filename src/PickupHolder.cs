@@ -73,7 +73,7 @@ public class PickupHolder : MonoBehaviour
         
 	public virtual void EmittPickups()
 	{
-		var item = default(GameObject);
+		GameObject item = null;
 		var count = pool.Pool.length;
 		if (!isEmpty)
 		{

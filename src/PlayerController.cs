@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Object = UnityEngine.Object;
 
 [Serializable]
 public class PlayerController : MonoBehaviour
@@ -63,7 +62,7 @@ public class PlayerController : MonoBehaviour
 		if (!plane.Raycast(ray, out distance))
 		{
 			// A ray parallel to the plane, or pointing away from it, gives the world origin.
-			return default(Vector3);
+			return Vector3.zero;
 		}
 		return ray.GetPoint(distance);
 	}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 
 [Serializable]
@@ -149,7 +148,7 @@ public class SimpleAI : MonoBehaviour
 	public virtual void  Patrol()
 	{
 		if (weaponTrail) weaponTrail.SetActive(false);
-        RaycastHit raycastHit = default(RaycastHit);
+		RaycastHit raycastHit;
 		// Distance is measured on the horizontal plane only. Past patrolRange it heads back to
 		// origin.
 		if (Vector3.Distance(new Vector3(origin.x, transform.position.y, origin.z), transform.position) > patrolRange)
@@ -179,10 +178,10 @@ public class SimpleAI : MonoBehaviour
 	{
 		speed = 0f;
 		if (weaponTrail) weaponTrail.gameObject.SetActive(true);
-		RaycastHit raycastHit = default(RaycastHit);
+		RaycastHit raycastHit;
 		// A ranged attack fires only when the ray toward the target hits the target or nothing
 		// within rangedAttackDistance; otherwise the enemy keeps approaching.
-		if (!enableRangedAttack || (enableRangedAttack && (!Physics.Raycast(transform.position, target.transform.position - transform.position, out raycastHit, rangedAttackDistance) || raycastHit.transform == target.transform)))
+		if (!enableRangedAttack || !Physics.Raycast(transform.position, target.transform.position - transform.position, out raycastHit, rangedAttackDistance) || raycastHit.transform == target.transform)
 		{
 			Vector3 position = target.transform.position;
 			position.y = transform.position.y;
