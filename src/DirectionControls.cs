@@ -133,9 +133,7 @@ public class InputManager : MonoBehaviour
 	{
 		for (var i = 0 ; i < buttonsControl.Length; i++)
 		{
-			if (buttonsControl[i].touch)
-				buttonsControl[i].Pressed (buttonsControl[i].touch.isTouched ());
-			else
+			if (!buttonsControl[i].touch)
 				Debug.Log("Looks like there is no 'touch' object with index " + i + " in obuttonsControl array in Input manager script of " + gameObject.name);
 			buttonsControl[i].Pressed ((buttonsControl[i].touch && buttonsControl[i].touch.isTouched ()) || Input.GetKey(buttonsControl[i].keyboard) || Input.GetMouseButton(buttonsControl[i].mouse));
 			if (Input.GetJoystickNames().Length > 0 && directionControl.inputType == DirectionControls.InputTypes.Joystick)
